@@ -1,0 +1,73 @@
+namespace App {
+
+    sealed 
+        class VideoQualityOption {
+        
+        private int iTagValue;
+        
+        private string quality;
+        
+        private string format;
+        
+        private string extension;
+        
+        private string resolution;
+
+        public int iTag  {
+            get { 
+                return iTagValue;
+            }
+            set {
+                iTagValue = value;
+            }
+        }
+
+        public string Quality {
+            get { 
+                return quality;
+            }
+            set {
+                quality = value;
+            }
+        }
+
+        public string Format {
+            get { 
+                return format;
+            }
+            set {
+                format = value;
+            }
+        }
+
+        public string Extension {
+            get { 
+                return extension;
+            }
+            set {
+                extension = value;
+            }
+        }
+
+        public string Resolution {
+            get { 
+                return resolution;
+            }
+            set {
+                resolution = value;
+            }
+        }
+
+        public string FormatDisplayText() {
+            return string.Concat(
+                StringConstants.Get(18127), 
+                SharedDefaultHolder024.Invoke(this), 
+                StringConstants.Get(18148), 
+                SharedDefaultHolder084.Invoke(this)
+                );
+        }
+
+        public VideoQualityOption() {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace App
+{
+    public struct StatusInfo
+    {
+        public bool IsReady;
+        public string Label;
+    }
+}

@@ -1,0 +1,4 @@
+namespace App
+{
+    public delegate void ChangedHandler(object sender, CancelCommandEventArgs args);
+}
