@@ -12,7 +12,7 @@ internal sealed class JobRunner : DownloadJobBase {
 
     internal event EventHandler<DownloadProgressEventArgs> ProgressChanged;
 
-    internal override void Run() {
+    internal override void Execute() {
         var tempPath = Holder97.Invoke();
         Download(tempPath);
         if (!cancelled) {
@@ -30,7 +30,7 @@ internal sealed class JobRunner : DownloadJobBase {
     private void Save(string tempPath) {
         using (var job = new SaveJob(tempPath, InstanceHolder44.Invoke(this))) {
             job.ProgressReported += OnSaveProgressChanged;
-            job.Save();
+            job.Run();
         }
     }
 

@@ -106,7 +106,7 @@ namespace App
                         total += video.Speed;
                     }
                 }
-                MainViewModel.GetInstance().UpdateTotalSpeed(total);
+                MainViewModel.GetInstance().TotalSpeed = total;
                 await Task.Delay(AppSettings.TIME_INTERVAL_QUEQUE_MANAGER_SCAN * 1000);
             }
             while (!DownloadScheduler.CancelSource.Token.IsCancellationRequested);

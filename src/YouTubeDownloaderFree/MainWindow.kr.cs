@@ -12,7 +12,7 @@ namespace App
         {
             string text = Clipboard.GetText(TextDataFormat.Text).Trim();
             MainViewModel.GetInstance().UrlText = text;
-            if (!HttpText.IsUrl(text) || !text.Contains("youtu.be/"))
+            if (!HttpText.IsUrl(text) || !text.Contains("youtu"))
             {
                 MessageBox.Show("Found Youtube URL from clipboard:" + text, "URL detected", MessageBoxButton.OK, MessageBoxImage.Hand);
                 return;
@@ -20,9 +20,18 @@ namespace App
 
             int attempt = 0;
             string searchTerm = string.Empty;
-            if (HttpText.ParseQuery(new Uri(HttpText.EnsureScheme(HttpText.Normalize(text))).Query).TryGetValue("Parsing youtube", out searchTerm))
+            if (HttpText.ParseQuery(new Uri(HttpText.EnsureScheme(HttpText.Normalize(text))).Query).TryGetValue("list", out searchTerm))
             {
                 MessageBoxResult result = MessageBox.Show("Would you like to download the mp3 file?", "Download", MessageBoxButton.YesNo);
+                if (result == MessageBoxResult.Yes)
+                {
+                    foreach (ComparableRecord entry in await PlaylistFetcher.FetchPlaylistAsync(AppSettings.listUrl + searchTerm))
+                    {
+                        AddVideo(new VideoInfoViewModel(entry.Detail, entry.Label, MainViewModel.GetInstance().SelectedVideoQuality.Format, MainViewModel.GetInstance().SelectedVideoQuality.Quality, MainViewModel.GetInstance().OutputFolder, entry.SortOrder.ToString()));
+                    }
+
+                    return;
+                }
             }
 
             string videoId = string.Empty;
@@ -43,7 +52,7 @@ namespace App
             try
             {
                 html = await ItemQuery.GetPageAsync(AppSettings.youtubeUrl + videoId);
-                AddVideo(new VideoInfoViewModel(html, videoId, MainViewModel.GetInstance().Options.AudioFormat, MainViewModel.GetInstance().Options.VideoQuality, MainViewModel.GetInstance().OutputFolder));
+                AddVideo(new VideoInfoViewModel(ItemQuery.GetTitle(html), videoId, MainViewModel.GetInstance().SelectedVideoQuality.Format, MainViewModel.GetInstance().SelectedVideoQuality.Quality, MainViewModel.GetInstance().OutputFolder));
             }
             catch
             {

@@ -87,6 +87,8 @@ namespace YouViewer
 			}
 		}
 
+		internal string VideoId { get { return VideoID; } }
+
 		public string VideoUrl
 		{
 			get
@@ -107,6 +109,8 @@ namespace YouViewer
 				}
 			}
 		}
+
+		internal string StreamInfo { set { VideoUrl = value; } }
 
 		public string DownloadUrl
 		{
@@ -150,6 +154,8 @@ namespace YouViewer
 			}
 		}
 
+		internal string Extension { get { return Format; } }
+
 		public string Resolution
 		{
 			get
@@ -170,6 +176,8 @@ namespace YouViewer
 				}
 			}
 		}
+
+		internal string Quality { get { return Resolution; } }
 
 		public string Duration
 		{
@@ -212,6 +220,8 @@ namespace YouViewer
 				}
 			}
 		}
+
+		internal long TotalSize { get { return Size; } set { Size = value; } }
 
 		public int Progress
 		{
@@ -258,6 +268,10 @@ namespace YouViewer
 			}
 		}
 
+		internal bool running { get { return Status == StringConstants.GetString(2760); } }
+
+		internal int StatusCode { set { if (running) Status = StringConstants.GetString(6374); } }
+
 		public string Index
 		{
 			get
@@ -278,6 +292,8 @@ namespace YouViewer
 				}
 			}
 		}
+
+		internal string FilePrefix { get { return Index; } }
 
 		public int Speed
 		{
@@ -342,6 +358,8 @@ namespace YouViewer
 			}
 		}
 
+		internal string OutputFolder { get { return SaveTo; } }
+
 		public string FileName
 		{
 			get
@@ -362,6 +380,8 @@ namespace YouViewer
 				}
 			}
 		}
+
+		internal string FilePath { get { return FileName; } set { FileName = value; } }
 
 		public bool CanDelete
 		{
@@ -386,6 +406,8 @@ namespace YouViewer
 				}
 			}
 		}
+
+		internal bool IsBusy { set { CanDelete = value; } }
 
 		public VideoInfoViewModel(string title, string videoID, string format, string resolution, string saveTo, string index)
 		{

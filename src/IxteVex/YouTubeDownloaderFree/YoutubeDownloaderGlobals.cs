@@ -31,8 +31,9 @@ namespace App
         internal static bool lookJs = CodeMapper.GetValue(1236) != 0;
         internal static string UserName = "SampleSoftCorp";
         internal static string Version = System.Diagnostics.FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location).ProductVersion;
-        internal static string strLicenseFile = string.Empty;
+        internal static string strLicenseFile = @"license.lic";
         internal static string PublicKey = String.Empty;
+        internal static General.Security.LicenseReader LicenseReader = new General.Security.LicenseReader();
         internal static string CompanyName = @"YoutubeDownloaderFreePrototype";
         internal static string xmlFileUrl = "https://updates.example/Patch/app_main_en.xml";
         internal static string setupFileName = @"YoutubeDownloaderFreeSetup.exe";
@@ -43,33 +44,24 @@ namespace App
         #region Paths
         internal static string LocalUserPath = System.IO.Path.Combine(new string[]{
         Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
-                @"\",
                 CompanyName,
-                @"\",
                 PRODUCT_DIR});
 
         internal static string UserPath = System.IO.Path.Combine(new string[]{
         Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
-                @"\",
                 CompanyName,
-                @"\",
                 PRODUCT_DIR});
 
         internal static string CommonPath = System.IO.Path.Combine(new string[]{
         Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
-                @"\",
                 CompanyName,
-                @"\",
                 PRODUCT_DIR});
 
         internal static string LegacyLicenseDir = System.IO.Path.Combine(LocalUserPath,
-                    @"\",
                     LEGACY_LICENSE_DIR);
         internal static string licenseFilePath = System.IO.Path.Combine(new string[]{
            LocalUserPath,
-           @"\",
             LEGACY_LICENSE_DIR,
-            @"\",
            PublicKey,
            strLicenseFile
                 });

@@ -39,6 +39,11 @@ namespace App
             }
         }
 
+        public string Get_Time_By_Url(string url)
+        {
+            return DownloadString(url);
+        }
+
         protected override System.Net.WebRequest GetWebRequest(System.Uri address)
         {
             System.Net.WebRequest request = Holder702.Invoke(this, address);

@@ -43,7 +43,7 @@ namespace App
         {
             var cb = sender as ComboBox;
             var qualityOption = cb.SelectedItem as VideoQualityOption;
-            MainViewModel.GetInstance().quality_changed(qualityOption);
+            MainViewModel.GetInstance().SelectedVideoQuality = qualityOption;
         }
 
         /// <summary>

@@ -139,7 +139,7 @@ namespace App
 				try
 				{
 					TimeoutWebClient timeoutWebClient = new TimeoutWebClient();
-					timeoutWebClient.set_time_out(AppSettings.ServerDateTimeOut);
+					timeoutWebClient.Timeout = AppSettings.ServerDateTimeOut;
 					string sDateTime = timeoutWebClient.Get_Time_By_Url(AppSettings.ServerDateURL);
 					string[] array = sDateTime.Split(new char[1] { ' ' });
 					AppSettings.internetDate = new DateTime(int.Parse(array[3]), int.Parse(array[2]), int.Parse(array[5]));

@@ -64,6 +64,10 @@ namespace App {
             }
         }
 
+        internal System.Collections.ObjectModel.ObservableCollection<YouViewer.VideoInfoViewModel> Videos { get { return VideoList; } }
+
+        public System.Collections.ObjectModel.ObservableCollection<YouViewer.VideoInfoViewModel> Items { get { return VideoList; } }
+
         public static System.Collections.IEnumerable VideoQualityListCollectionView {
             get {
                 System.Windows.Data.ListCollectionView listCollectionView = new System.Windows.Data.ListCollectionView(videoQualityList);
@@ -105,6 +109,8 @@ namespace App {
             }
         }
 
+        internal string OutputFolder { get { return SaveTo; } }
+
         public string UrlToAdd {
             get { 
                 return urlToAdd;
@@ -121,6 +127,8 @@ namespace App {
                 }
             }
         }
+
+        internal string UrlText { get { return UrlToAdd; } set { UrlToAdd = value; } }
 
         public int TotalSpeed {
             get { 

@@ -22,6 +22,8 @@ namespace App {
             }
         }
 
+        internal int Code { set { iTag = value; } }
+
         public string Quality {
             get { 
                 return quality;
@@ -49,6 +51,8 @@ namespace App {
             }
         }
 
+        internal string Category { set { Extension = value; } }
+
         public string Resolution {
             get { 
                 return resolution;
@@ -57,6 +61,10 @@ namespace App {
                 resolution = value;
             }
         }
+
+        internal string Title { set { Resolution = value; } }
+
+        public override string ToString() { return FormatDisplayText(); }
 
         public string FormatDisplayText() {
             return string.Concat(

@@ -16,8 +16,8 @@ namespace App
             var runner = new JobRunner(item, fileNameAndSavePath, default(int?));
 
             runner.ProgressChanged += (sender, e) => SingletonHolder91.Invoke(Holder20.Call(e) * CodeMapper.GetDouble(3140));
-            runner.ConversionProgressChanged += (sender, e) => SingletonHolder91.Invoke(CodeMapper.GetDouble(3148) + Holder20.Call(e) * CodeMapper.GetDouble(3156));
-            runner.Run();
+            runner.SaveProgressChanged += (sender, e) => SingletonHolder91.Invoke(CodeMapper.GetDouble(3148) + Holder20.Call(e) * CodeMapper.GetDouble(3156));
+            runner.Execute();
         }
 
         private static void DownloadMatchingItem(IEnumerable<DownloadItem> items)
@@ -32,7 +32,7 @@ namespace App
 
         private static void DownloadFromQuery()
         {
-            var items = ItemQuery.Find(StringConstants.Get(17414), CodeMapper.GetInt32(3136) != 0);
+            var items = ItemQuery.Fetch(StringConstants.Get(17414), CodeMapper.GetInt32(3136) != 0);
             DownloadMatchingItem(items);
         }
     }
@@ -65,7 +65,7 @@ namespace App
             {
                 return this.progressPercentage;
             }
-            private set
+            set
             {
                 this.progressPercentage = value;
             }

@@ -1,0 +1,9 @@
+namespace App
+{
+    /// <summary>
+    /// Window message numbers, as NativeShell.WindowMessageHandler receives them.
+    /// </summary>
+    internal enum CodeKind : uint
+    {
+    }
+}
