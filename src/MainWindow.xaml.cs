@@ -4,7 +4,7 @@ namespace App
     using System.Windows;
 
     /// <summary>
-    /// The main window: restores and starts the queue when it opens, saves it and leaves when it closes.
+    /// The main window: when it opens, checks the trial, then builds its screens and restores and starts the queue, saves it and leaves when it closes.
     /// </summary>
     public sealed partial class MainWindow : Window
     {
@@ -17,6 +17,7 @@ namespace App
         {
             LicenseManager.CreateStorageDirectories();
             LicenseManager.CheckTrialStatus();
+            this.Content = new MainView();
             DownloadScheduler.LoadVideos();
             DownloadScheduler.StartWorkers();
         }
