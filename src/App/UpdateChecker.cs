@@ -228,7 +228,7 @@ namespace App
 				MessageBoxResult messageBoxResult = MessageBox.Show("You are using the latest version of YouTube Downloader Free.", "YouTube Downloader Free", MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				return false;
 			}
-			string text = string.Format("A new version (v{0}) is available for {1}.\r\nWould you like to update now?", other, info.Build);
+			string text = string.Format("A new version (v{0}) is available for {1}.\r\nWould you like to update now?", info.Build, other);
 			return MessageBoxResult.Yes == MessageBox.Show(text, "YouTube Downloader Free", MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
 		}
 
@@ -243,7 +243,7 @@ namespace App
 			{
 				return false;
 			}
-			string text = string.Format("Version {0} is available.\r\n\r\nYouTube Downloader Free {0} for {1} is available. Installing now requires administrator permissions. Would you like to install as a normal user?", other, info.Build);
+			string text = string.Format("Version {0} is available.\r\n\r\nYouTube Downloader Free {0} for {1} is available. Installing now requires administrator permissions. Would you like to install as a normal user?", info.Build, other);
 			return MessageBoxResult.Yes == MessageBox.Show(text, "YouTube Downloader Free", MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
 		}
 
@@ -255,7 +255,7 @@ namespace App
 				return;
 			}
 			Version value = Assembly.GetExecutingAssembly().GetName().Version;
-			string text = string.Format("YouTube Downloader Free {0} has been downloaded and is ready for installation. You are currently running version {1}.\r\n\r\nWould you like to install the updated version now? YouTube Downloader Free will be upgraded to version {0}.", value, info.Build);
+			string text = string.Format("YouTube Downloader Free {0} has been downloaded and is ready for installation. You are currently running version {1}.\r\n\r\nWould you like to install the updated version now? YouTube Downloader Free will be upgraded to version {0}.", info.Build, value);
 			if (MessageBoxResult.Yes != MessageBox.Show(text, "YouTube Downloader Free", MessageBoxButton.YesNo, MessageBoxImage.Asterisk))
 			{
 				try
