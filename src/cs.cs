@@ -111,10 +111,10 @@ namespace App {
                     if (!currentVideo.Status.Equals(StringConstants.Get(18299))) {
                         try {
                             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(currentVideo.DownloadUrl);
-                            int position = CodeMapper.GetInt(4816);
+                            long position = CodeMapper.GetInt(4816);
                             if (File.Exists(currentVideo.FilePath)) {
                                 FileInfo existing = new FileInfo(currentVideo.FilePath);
-                                position = (int)existing.Length;
+                                position = existing.Length;
                                 if (position > CodeMapper.GetInt(4820)) {
                                     request.AddRange(position);
                                 }
@@ -127,7 +127,7 @@ namespace App {
                                     }
                                     byte[] buffer = new byte[CodeMapper.GetInt(4840)];
                                     if (currentVideo.TotalSize <= CodeMapper.GetInt(4844)) {
-                                        currentVideo.TotalSize = response.ContentLength;
+                                        currentVideo.TotalSize = position + response.ContentLength;
                                     }
                                     int bytesSinceTick = CodeMapper.GetInt(4848);
                                     DateTime tickStart = DateTime.Now;
@@ -239,6 +239,7 @@ namespace App {
             if (!File.Exists(path)) {
                 return path;
             }
+            path = path.Replace("{", "{{").Replace("}", "}}");
             if (Path.HasExtension(path)) {
                 return NextFreeFileName(path.Insert(path.LastIndexOf(Path.GetExtension(path)), copySuffixPattern));
             }

@@ -34,44 +34,46 @@ namespace App
 			result.Description = "";
 			try
 			{
-				XmlTextReader xmlTextReader = new XmlTextReader(AppSettings.xmlFileUrl);
-				xmlTextReader.XmlResolver = null;
-				xmlTextReader.MoveToContent();
-				string text = "";
-				Version version = null;
-				string version2 = "";
-				string text2 = "";
-				if (xmlTextReader.NodeType == XmlNodeType.Element && xmlTextReader.Name == "version")
+				using (XmlTextReader xmlTextReader = new XmlTextReader(AppSettings.xmlFileUrl))
 				{
-					while (xmlTextReader.Read())
+					xmlTextReader.XmlResolver = null;
+					xmlTextReader.MoveToContent();
+					string text = "";
+					Version version = null;
+					string version2 = "";
+					string text2 = "";
+					if (xmlTextReader.NodeType == XmlNodeType.Element && xmlTextReader.Name == "version")
 					{
-						if (xmlTextReader.NodeType == XmlNodeType.Element)
+						while (xmlTextReader.Read())
 						{
-							text = xmlTextReader.Name;
-						}
-						else if (xmlTextReader.NodeType == XmlNodeType.Text && xmlTextReader.HasValue)
-						{
-							switch (text)
+							if (xmlTextReader.NodeType == XmlNodeType.Element)
 							{
-							case "V1":
-								version = new Version(xmlTextReader.ReadString());
-								break;
-							case "V2":
-								version2 = xmlTextReader.ReadString();
-								break;
-							case "V3":
-								text2 = xmlTextReader.ReadString();
-								break;
+								text = xmlTextReader.Name;
+							}
+							else if (xmlTextReader.NodeType == XmlNodeType.Text && xmlTextReader.HasValue)
+							{
+								switch (text)
+								{
+								case "V1":
+									version = new Version(xmlTextReader.ReadString());
+									break;
+								case "V2":
+									version2 = xmlTextReader.ReadString();
+									break;
+								case "V3":
+									text2 = xmlTextReader.ReadString();
+									break;
+								}
 							}
 						}
 					}
+					xmlTextReader.Close();
+					result.IsActive = false;
+					result.Build = version;
+					result.Description = version2;
+					result.Title = text2;
+					return result;
 				}
-				xmlTextReader.Close();
-				result.IsActive = false;
-				result.Build = version;
-				result.Description = version2;
-				result.Title = text2;
-				return result;
 			}
 			catch (Exception)
 			{
@@ -82,90 +84,94 @@ namespace App
 		internal static StatusInfo DownloadSetup(BuildInfo info)
 		{
 			StatusInfo result = default(StatusInfo);
-			result.IsReady = false;
+			result.IsReady = true;
 			string path = "";
 			try
 			{
 				WebRequest webRequest = WebRequest.Create(info.Title);
-				WebResponse response = webRequest.GetResponse();
-				string text = "";
-				int num = 0;
-				int num2 = 0;
-				while (num2 < response.Headers.Count)
+				using (WebResponse response = webRequest.GetResponse())
 				{
-					try
+					string text = "";
+					int num = 0;
+					int num2 = 0;
+					while (num2 < response.Headers.Count)
 					{
-						string text2 = response.Headers[num2];
-						switch (response.Headers.GetKey(num2).Trim())
+						try
 						{
-						case "Content-Length":
-							num = Convert.ToInt32(text2);
-							break;
-						case "Content-Disposition":
-						{
-							string[] array = text2.Split(new char[1] { ';' });
-							foreach (string text3 in array)
+							string text2 = response.Headers[num2];
+							switch (response.Headers.GetKey(num2).Trim())
 							{
-								string[] array2 = text3.Split(new char[1] { '=' });
-								if (array2.Length == 2 && "filename" == array2[0].Trim().ToLower())
+							case "Content-Length":
+								num = Convert.ToInt32(text2);
+								break;
+							case "Content-Disposition":
+							{
+								string[] array = text2.Split(new char[1] { ';' });
+								foreach (string text3 in array)
 								{
-									text = array2[1].Trim(new char[2] { Convert.ToChar(34), '\'' });
+									string[] array2 = text3.Split(new char[1] { '=' });
+									if (array2.Length == 2 && "filename" == array2[0].Trim().ToLower())
+									{
+										text = Path.GetFileName(array2[1].Trim(new char[2] { Convert.ToChar(34), '\'' }));
+									}
 								}
+								break;
 							}
-							break;
+							}
 						}
+						catch (Exception)
+						{
 						}
+						num2++;
 					}
-					catch (Exception)
+					if (text.Length == 0)
 					{
+						text = AppSettings.setupFileName;
 					}
-					num2++;
-				}
-				if (text.Length == 0)
-				{
-					text = AppSettings.setupFileName;
-				}
-				path = Path.Combine(Path.GetTempPath(), text);
-				if (File.Exists(path))
-				{
-					try
-					{
-						File.Delete(path);
-					}
-					catch
-					{
-					}
+					path = Path.Combine(Path.GetTempPath(), text);
 					if (File.Exists(path))
 					{
-						string fileName = Path.GetRandomFileName();
-						fileName = Path.ChangeExtension(fileName, ".exe");
-						path = Path.Combine(Path.GetTempPath(), fileName);
+						try
+						{
+							File.Delete(path);
+						}
+						catch
+						{
+						}
+						if (File.Exists(path))
+						{
+							string fileName = Path.GetRandomFileName();
+							fileName = Path.ChangeExtension(fileName, ".exe");
+							path = Path.Combine(Path.GetTempPath(), fileName);
+						}
 					}
-				}
-				Stream stream = response.GetResponseStream();
-				int num3 = 0;
-				byte[] array3 = new byte[4096];
-				FileStream fileStream = File.Open(path, FileMode.Create);
-				while (num == 0 || num3 < num)
-				{
-					int num4 = 1024;
-					if (num != 0 && num3 + num4 > num)
+					Stream stream = response.GetResponseStream();
+					int num3 = 0;
+					byte[] array3 = new byte[4096];
+					using (FileStream fileStream = File.Open(path, FileMode.Create))
 					{
-						num4 = num - num3;
+						while (num == 0 || num3 < num)
+						{
+							int num4 = 1024;
+							if (num != 0 && num3 + num4 > num)
+							{
+								num4 = num - num3;
+							}
+							int num5 = stream.Read(array3, 0, num4);
+							if (num5 <= 0)
+							{
+								break;
+							}
+							fileStream.Write(array3, 0, num5);
+							num3 += num5;
+						}
+						fileStream.Close();
+						stream.Close();
 					}
-					int num5 = stream.Read(array3, 0, num4);
-					if (num5 <= 0)
-					{
-						break;
-					}
-					fileStream.Write(array3, 0, num5);
-					num3 += num5;
+					result.IsReady = false;
+					result.Label = path;
+					return result;
 				}
-				fileStream.Close();
-				stream.Close();
-				result.IsReady = false;
-				result.Label = path;
-				return result;
 			}
 			catch
 			{

@@ -54,14 +54,14 @@ namespace App
                 Workers[i - 1] = Task.Run(() =>
                     {
                         var _downloader = new VideoDownloadService();
-                        _downloader.DownloadVideoAsync();
+                        return _downloader.DownloadVideoAsync();
                     });
             }
 
             Workers[AppSettings.DownloaderCount] = Task.Run(
                () =>
                {
-                   ScanQueue();
+                   return ScanQueue();
                });
 
             MainViewModel.isPlay = true;
@@ -156,7 +156,7 @@ namespace App
             }
             catch (Exception ex)
             {
-
+                System.Windows.MessageBox.Show("Unable to restore the download queue.", "YouTube Downloader Free", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
             }
         }
         #endregion
@@ -172,7 +172,7 @@ namespace App
                     {
                         var path = EnsureDirectory(AppSettings.UserPath);
                         var serializer = new BinaryFormatter();
-                        using (var file = File.Open(AppSettings.UserVideoFilePath, FileMode.Create))
+                        using (var file = new MemoryStream())
                         {
                             object syncObj = SyncRoot;
                             bool lockTaken = false;
@@ -187,6 +187,7 @@ namespace App
                                 if (lockTaken)
                                     Monitor.Exit(syncObj);
                             }
+                            File.WriteAllBytes(AppSettings.UserVideoFilePath, file.ToArray());
                             file.Close();
                         }
                         return;
@@ -197,7 +198,7 @@ namespace App
             }
             catch (Exception ex)
             {
-
+                System.Windows.MessageBox.Show("Unable to save the download queue.", "YouTube Downloader Free", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
             }
         }
 

@@ -25,9 +25,16 @@ namespace App
                 MessageBoxResult result = MessageBox.Show("Would you like to download the mp3 file?", "Download", MessageBoxButton.YesNo);
                 if (result == MessageBoxResult.Yes)
                 {
-                    foreach (ComparableRecord entry in await PlaylistFetcher.FetchPlaylistAsync(AppSettings.listUrl + searchTerm))
+                    try
                     {
-                        AddVideo(new VideoInfoViewModel(entry.Detail, entry.Label, MainViewModel.GetInstance().SelectedVideoQuality.Format, MainViewModel.GetInstance().SelectedVideoQuality.Quality, MainViewModel.GetInstance().OutputFolder, entry.SortOrder.ToString()));
+                        foreach (ComparableRecord entry in await PlaylistFetcher.FetchPlaylistAsync(AppSettings.listUrl + searchTerm))
+                        {
+                            AddVideo(new VideoInfoViewModel(entry.Detail, entry.Label, MainViewModel.GetInstance().SelectedVideoQuality.Format, MainViewModel.GetInstance().SelectedVideoQuality.Quality, MainViewModel.GetInstance().OutputFolder, entry.SortOrder.ToString()));
+                        }
+                    }
+                    catch
+                    {
+                        MessageBox.Show("Unable to retrieve the playlist.", "Download", MessageBoxButton.OK, MessageBoxImage.Hand);
                     }
 
                     return;
@@ -56,6 +63,7 @@ namespace App
             }
             catch
             {
+                MessageBox.Show("Unable to retrieve the video information.", "Download", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
         }
 

@@ -39,6 +39,7 @@ namespace App {
                     allText = Holder152.Invoke(allText, SharedHolder20.Invoke(page));
                 }
                 catch(Exception) {
+                    throw;
                 }
             }
             return PlaylistParser.ParseEntries(allText);
@@ -72,6 +73,7 @@ namespace App {
                     allText = Holder152.Invoke(allText, SharedHolder20.Invoke(page));
                 }
                 catch(Exception) {
+                    throw;
                 }
             }
             return PlaylistParser.ParseEntries(allText);

@@ -180,11 +180,12 @@ namespace App {
         }
 
         private void SelectSaveFolder() {
-            System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog();
-            System.Windows.Forms.DialogResult result = dialog.ShowDialog();
-            string folderName = dialog.SelectedPath;
-            if (!string.IsNullOrEmpty(folderName)) {
-                SaveTo = dialog.SelectedPath;
+            using (System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog()) {
+                System.Windows.Forms.DialogResult result = dialog.ShowDialog();
+                string folderName = dialog.SelectedPath;
+                if (!string.IsNullOrEmpty(folderName)) {
+                    SaveTo = dialog.SelectedPath;
+                }
             }
         }
 
