@@ -39,7 +39,7 @@ namespace App
             { 2701, "SelectedAccentColor" },
             { 2760, "Downloading" },
             { 3568, "SelectedSource" },
-            { 3597, "/DevTemp/WPF/MainUI/QueuePage.xaml" },
+            { 3597, "/QueuePage.xaml" },
             { 3980, "\\" },
             { 3983, "?" },
             { 3986, "/" },
