@@ -19,17 +19,17 @@ namespace App {
         /// Constructor
         /// </summary>
         public AboutView() {
-            DefaultHolder039.Call(this);
-            Holder65.Call(this, AboutView.vm);
-            Holder59.Invoke(AboutView.vm, Holder1122.Invoke(LicenseState.GetInstance()));
+            this.InitializeComponent();
+            this.DataContext = AboutView.vm;
+            AboutView.vm.UserName = LicenseState.GetInstance().UserName;
         }
         
         /// <summary>
         /// Link click event
         /// </summary>
         private void WebLink_RequestNavigate(object sender, System.Windows.Navigation.RequestNavigateEventArgs e) {
-            System.Diagnostics.Process weblink = Holder09.Call(InstanceHolder69.Call(SharedHolder43.Invoke(InstanceHolder78.Invoke(e))));
-            SharedHolder070.Invoke(e, CodeMapper.GetValue(20) != 0);
+            System.Diagnostics.Process weblink = Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri));
+            e.Handled = CodeMapper.GetValue(20) != 0;
         }
         
         /// <summary>
@@ -42,7 +42,7 @@ namespace App {
                 return;
             }
             _contentLoaded = CodeMapper.GetValue(24) != 0;
-            System.Uri resourceLocater = DefaultHolder050.Call(StringConstants.Get(188), ((System.UriKind)(CodeMapper.GetValue(28))));
+            System.Uri resourceLocater = new Uri(StringConstants.Get(188), ((System.UriKind)(CodeMapper.GetValue(28))));
             System.Windows.Application.LoadComponent(this, resourceLocater);
         }
         

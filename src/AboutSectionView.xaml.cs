@@ -1,5 +1,7 @@
 namespace App {
     using System;
+    using System.IO;
+    using System.Reflection;
     using System.Windows;
     using System.Windows.Controls;
     
@@ -17,9 +19,9 @@ namespace App {
         /// AboutSectionView
         /// </summary>
         public LicenseView() {
-            SingletonHolder65.Call(this);
-            string path = SingletonHolder80.Call(SharedHolder38.Invoke(DefaultHolder051.Call()));
-            string loc = Holder152.Call(path, StringConstants.Get(398));
+            this.InitializeComponent();
+            string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            string loc = string.Concat(path, StringConstants.Get(398));
             RichTextLoader.Load(this.LicenseText, loc);
         }
         
@@ -33,7 +35,7 @@ namespace App {
                 return;
             }
             _contentLoaded = CodeMapper.GetValue(40) != 0;
-            System.Uri resourceLocater = DefaultHolder050.Call(StringConstants.Get(291), ((System.UriKind)(CodeMapper.GetValue(44))));
+            System.Uri resourceLocater = new Uri(StringConstants.Get(291), ((System.UriKind)(CodeMapper.GetValue(44))));
             System.Windows.Application.LoadComponent(this, resourceLocater);
         }
         

@@ -8,8 +8,8 @@ namespace App
     {
         public LicenseSummaryPanel()
         {
-            Holder582.Invoke(this);
-            Holder65.Invoke(this, new SummaryViewModel());
+            this.InitializeComponent();
+            this.DataContext = new SummaryViewModel();
         }
     }
 }

@@ -10,23 +10,23 @@ namespace App
     {
         private static void DownloadBestItem(IEnumerable<DownloadItem> items)
         {
-            var item = (from c in items where c.IsAvailable orderby SharedHolder063.Call(c) descending select c).First();
+            var item = (from c in items where c.IsAvailable orderby c.AudioBitrate descending select c).First();
 
-            var fileNameAndSavePath = InstanceHolder42.Invoke(Holder12.Invoke((Environment.SpecialFolder)CodeMapper.GetInt32(3132)), Holder152.Invoke(SharedDefaultHolder004.Call(item), item.Extension));
+            var fileNameAndSavePath = Path.Combine(Environment.GetFolderPath((Environment.SpecialFolder)CodeMapper.GetInt32(3132)), string.Concat(item.Title, item.Extension));
             var runner = new JobRunner(item, fileNameAndSavePath, default(int?));
 
-            runner.ProgressChanged += (sender, e) => SingletonHolder91.Invoke(Holder20.Call(e) * CodeMapper.GetDouble(3140));
-            runner.SaveProgressChanged += (sender, e) => SingletonHolder91.Invoke(CodeMapper.GetDouble(3148) + Holder20.Call(e) * CodeMapper.GetDouble(3156));
+            runner.ProgressChanged += (sender, e) => Console.WriteLine(e.ProgressPercentage * CodeMapper.GetDouble(3140));
+            runner.SaveProgressChanged += (sender, e) => Console.WriteLine(CodeMapper.GetDouble(3148) + e.ProgressPercentage * CodeMapper.GetDouble(3156));
             runner.Execute();
         }
 
         private static void DownloadMatchingItem(IEnumerable<DownloadItem> items)
         {
-            var item = (from c in items where (int)SingletonSharedHolder74.Call(c) == CodeMapper.GetInt32(3164) ? Holder812.Call(c) == CodeMapper.GetInt32(3168) : CodeMapper.GetInt32(3172) != 0 select c).First();
+            var item = (from c in items where (int)c.Kind == CodeMapper.GetInt32(3164) ? c.Resolution == CodeMapper.GetInt32(3168) : CodeMapper.GetInt32(3172) != 0 select c).First();
 
-            var fileNameAndSavePath = InstanceHolder42.Invoke(StringConstants.Get(17401), Holder152.Invoke(SharedDefaultHolder004.Call(item), item.SecondaryExtension));
+            var fileNameAndSavePath = Path.Combine(StringConstants.Get(17401), string.Concat(item.Title, item.SecondaryExtension));
             var job = new FileDownloadJob(item, fileNameAndSavePath, default(int?));
-            job.ProgressChanged += (sender, e) => SingletonHolder91.Invoke(Holder20.Call(e));
+            job.ProgressChanged += (sender, e) => Console.WriteLine(e.ProgressPercentage);
             job.Execute();
         }
 
@@ -44,7 +44,7 @@ namespace App
 
         internal DownloadProgressEventArgs(double progressPercentage)
         {
-            InstanceHolder73.Invoke(this, progressPercentage);
+            this.ProgressPercentage = progressPercentage;
         }
 
         internal bool Cancel
@@ -84,29 +84,27 @@ namespace App
         {
             int bytesRead;
             this.OnStarted(EventArgs.Empty);
-            HttpWebRequest request = (HttpWebRequest)DefaultHolder111.Invoke(Holder133.Call(SingletonHolder75.Invoke(this)));
-            int? byteLimit = DefaultHolder128.Invoke(this);
-            if (DefaultHolder131.Invoke(ref byteLimit))
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(this.Item.Url);
+            if (this.BytesToDownload.HasValue)
             {
-                int? rangeLimit = DefaultHolder128.Invoke(this);
-                SharedHolder123.Call(request, CodeMapper.GetInt32(3176), InstanceHolder109.Invoke(ref rangeLimit) - CodeMapper.GetInt32(3180));
+                request.AddRange(CodeMapper.GetInt32(3176), this.BytesToDownload.Value - CodeMapper.GetInt32(3180));
             }
-            using (WebResponse response = InstanceHolder36.Call(request))
-            using (var responseStream = SharedHolder122.Call(response))
-            using (var fileStream = Holder42.Invoke(InstanceHolder44.Invoke(this), (FileMode)CodeMapper.GetInt32(3184), (FileAccess)CodeMapper.GetInt32(3188)))
+            using (WebResponse response = request.GetResponse())
+            using (var responseStream = response.GetResponseStream())
+            using (var fileStream = new FileStream(this.SavePath, (FileMode)CodeMapper.GetInt32(3184), (FileAccess)CodeMapper.GetInt32(3188)))
             {
                 var buffer = new byte[CodeMapper.GetInt32(3192)];
-                var cancelled = (byte)CodeMapper.GetInt32(3196) != 0;
-                for (var totalBytes = CodeMapper.GetInt32(3200); !cancelled && (bytesRead = SharedHolder16.Call(responseStream, buffer, CodeMapper.GetInt32(3228), buffer.Length)) > CodeMapper.GetInt32(3232);)
+                var cancelled = CodeMapper.GetInt32(3196) != 0;
+                for (var totalBytes = CodeMapper.GetInt32(3200); !cancelled && (bytesRead = responseStream.Read(buffer, CodeMapper.GetInt32(3228), buffer.Length)) > CodeMapper.GetInt32(3232);)
                 {
-                    Holder35.Call(fileStream, buffer, CodeMapper.GetInt32(3204), bytesRead);
+                    fileStream.Write(buffer, CodeMapper.GetInt32(3204), bytesRead);
                     totalBytes += bytesRead;
-                    var progressArgs = new DownloadProgressEventArgs(totalBytes * CodeMapper.GetDouble(3208) / InstanceHolder34.Call(response) * CodeMapper.GetDouble(3216));
+                    var progressArgs = new DownloadProgressEventArgs(totalBytes * CodeMapper.GetDouble(3208) / response.ContentLength * CodeMapper.GetDouble(3216));
                     if (this.ProgressChanged != null)
                     {
-                        Holder95.Call(this.ProgressChanged, this, progressArgs);
-                        if (Holder44.Call(progressArgs))
-                            cancelled = (byte)CodeMapper.GetInt32(3224) != 0;
+                        this.ProgressChanged(this, progressArgs);
+                        if (progressArgs.Cancel)
+                            cancelled = CodeMapper.GetInt32(3224) != 0;
                     }
                 }
             }

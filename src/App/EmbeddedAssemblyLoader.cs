@@ -13,42 +13,47 @@ namespace App {
         static EmbeddedAssemblyLoader() {
             AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(OnAssemblyResolve);
             AppDomain.CurrentDomain.ResourceResolve += new ResolveEventHandler(OnResourceResolve);
-            Assembly currentAssembly = DefaultHolder051.Call();
+            Assembly currentAssembly = Assembly.GetExecutingAssembly();
             string resourceManagerName = GetResourceName(currentAssembly);
-            resourceAssembly = Holder84.Call(resourceManagerName);
+            resourceAssembly = LoadResourceAssembly(resourceManagerName);
         }
         
         /// <summary>
         /// Loads the resource assembly from an embedded resource stream of the current assembly.
         /// </summary>
         private static Assembly OnResourceResolve(object source, ResolveEventArgs e) {
-            System.Reflection.Assembly assembly = DefaultHolder051.Call();
+            System.Reflection.Assembly assembly = Assembly.GetExecutingAssembly();
             string resourceManagerName = GetResourceName(assembly);
             // Resolve the WPF resources assembly
-            if (Holder88.Invoke(Holder29.Invoke(e), resourceManagerName)) {
-                Stream libraryStream = SharedHolder94.Invoke(assembly, resourceManagerName);
+            if (string.Equals(e.Name, resourceManagerName)) {
+                Stream libraryStream = assembly.GetManifestResourceStream(resourceManagerName);
                 byte[] assemblyData = ResourceStreamReader.ReadResourceBytesSafe(97L, libraryStream);
-                return DefaultHolder061.Call(assemblyData);
+                return Assembly.Load(assemblyData);
             }
             return null;
         }
 
+        private static Assembly LoadResourceAssembly(string name) {
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            return Array.IndexOf(assembly.GetManifestResourceNames(), name) < 0 ? null : Assembly.Load(ResourceStreamReader.ReadResourceBytesSafe(97L, assembly.GetManifestResourceStream(name)));
+        }
+
         private static string GetResourceName(System.Reflection.Assembly assembly) {
-            string name = InstanceHolder59.Invoke(assembly);
-            int commaIndex = SharedHolder100.Invoke(name, ',');
+            string name = assembly.FullName;
+            int commaIndex = name.IndexOf(',');
             if (commaIndex >= 0) {
-                name = InstanceHolder131.Invoke(name, 0, commaIndex);
+                name = name.Substring(0, commaIndex);
             }
-            return DefaultHolder077.Call(name, (object) '&');
+            return string.Concat(name, '&');
         }
         
         /// <summary>
         /// Returns the resource assembly when it holds a resource of the requested name.
         /// </summary>
         private static Assembly OnAssemblyResolve(object source, ResolveEventArgs e) {
-            if ((object) resourceAssembly != null) {
-                foreach (string resourceName in SharedHolder109.Invoke(resourceAssembly)) {
-                    if (DefaultHolder108.Call(resourceName, Holder29.Invoke(e))) {
+            if (resourceAssembly != null) {
+                foreach (string resourceName in resourceAssembly.GetManifestResourceNames()) {
+                    if (string.Equals(resourceName, e.Name)) {
                         return resourceAssembly;
                     }
                 }

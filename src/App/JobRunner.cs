@@ -1,5 +1,6 @@
 namespace App {
 using System;
+using System.IO;
 
 internal sealed class JobRunner : DownloadJobBase {
     private bool cancelled;
@@ -13,7 +14,7 @@ internal sealed class JobRunner : DownloadJobBase {
     internal event EventHandler<DownloadProgressEventArgs> ProgressChanged;
 
     internal override void Execute() {
-        var tempPath = Holder97.Invoke();
+        var tempPath = Path.GetTempFileName();
         Download(tempPath);
         if (!cancelled) {
             Save(tempPath);
@@ -22,13 +23,13 @@ internal sealed class JobRunner : DownloadJobBase {
     }
 
     private void Download(string tempPath) {
-        var job = new FileDownloadJob(SingletonHolder75.Invoke(this), tempPath, DefaultHolder128.Invoke(this));
+        var job = new FileDownloadJob(this.Item, tempPath, this.BytesToDownload);
         job.ProgressChanged += OnDownloadProgressChanged;
         job.Execute();
     }
 
     private void Save(string tempPath) {
-        using (var job = new SaveJob(tempPath, InstanceHolder44.Invoke(this))) {
+        using (var job = new SaveJob(tempPath, this.SavePath)) {
             job.ProgressReported += OnSaveProgressChanged;
             job.Run();
         }
@@ -36,14 +37,14 @@ internal sealed class JobRunner : DownloadJobBase {
 
     private void OnDownloadProgressChanged(object sender, DownloadProgressEventArgs args) {
         if (ProgressChanged != null) {
-            Holder95.Call(ProgressChanged, this, args);
-            cancelled = Holder44.Call(args);
+            ProgressChanged(this, args);
+            cancelled = args.Cancel;
         }
     }
 
     private void OnSaveProgressChanged(object sender, DownloadProgressEventArgs args) {
         if (SaveProgressChanged != null) {
-            Holder95.Call(SaveProgressChanged, this, new DownloadProgressEventArgs(Holder20.Call(args)));
+            SaveProgressChanged(this, new DownloadProgressEventArgs(args.ProgressPercentage));
         }
     }
 }
@@ -105,7 +106,7 @@ internal static class BitPacker {
         var inverseShift = CodeMapper.Resolve(2308) - shift;
         var result = new byte[(bitCount + CodeMapper.Resolve(2312)) / CodeMapper.Resolve(2316)];
         if (shift == 0) {
-            InstanceHolder113.Invoke(data, firstByte, result, CodeMapper.Resolve(2320), result.Length);
+            Array.Copy(data, firstByte, result, CodeMapper.Resolve(2320), result.Length);
         }
         else {
             var index = CodeMapper.Resolve(2324);
@@ -123,7 +124,7 @@ internal static class BitPacker {
     }
 
     internal static void WriteBytes(byte[] target, int offset, byte[] source) {
-        InstanceHolder113.Invoke(source, CodeMapper.Resolve(2364), target, offset, source.Length);
+        Array.Copy(source, CodeMapper.Resolve(2364), target, offset, source.Length);
     }
 
     internal static int ReadBits(ref ulong buffer, int count) {
@@ -138,7 +139,7 @@ internal static class BitPacker {
         var shift = bitOffset % CodeMapper.Resolve(2392);
         var buffer = (ulong)CodeMapper.Resolve(2396);
         var index = CodeMapper.Resolve(2400);
-        while (index <= InstanceHolder49.Invoke(lastByte - firstByte, CodeMapper.Resolve(2420))) {
+        while (index <= Math.Min(lastByte - firstByte, CodeMapper.Resolve(2420))) {
             buffer |= (ulong)data[firstByte + index] << (CodeMapper.Resolve(2404) - index * CodeMapper.Resolve(2408) & CodeMapper.Resolve(2412));
             index += CodeMapper.Resolve(2416);
         }

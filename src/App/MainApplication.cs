@@ -28,8 +28,8 @@ namespace App {
             ConfigLoader.Load();
             if (SingleInstance<MainApplication>.InitializeAsFirstInstance(StringConstants.Get(1))) {
                 MainApplication app = new MainApplication();
-                Holder942.Invoke(app);
-                SharedHolder019.Invoke(app);
+                app.InitializeComponent();
+                app.Run();
                 SingleInstance<MainApplication>.Cleanup();
             }
         }
@@ -54,7 +54,7 @@ namespace App {
         [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
         public void InitializeComponent() {
             #line 13 "..\..\..\App.xaml"
-            DefaultHolder107.Call(this, DefaultHolder050.Call(StringConstants.Get(74), ((System.UriKind)(CodeMapper.GetValue(4)))));
+            this.StartupUri = new Uri(StringConstants.Get(74), ((System.UriKind)(CodeMapper.GetValue(4))));
             
             #line default
             #line hidden
@@ -62,7 +62,7 @@ namespace App {
                 return;
             }
             _contentLoaded = CodeMapper.GetValue(8) != 0;
-            System.Uri resourceLocater = DefaultHolder050.Call(StringConstants.Get(105), ((System.UriKind)(CodeMapper.GetValue(12))));
+            System.Uri resourceLocater = new Uri(StringConstants.Get(105), ((System.UriKind)(CodeMapper.GetValue(12))));
             System.Windows.Application.LoadComponent(this, resourceLocater);
         }
         

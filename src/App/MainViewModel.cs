@@ -222,10 +222,7 @@ namespace App {
         private void ClearAll() {
             System.Collections.Generic.List<YouViewer.VideoInfoViewModel> toBeDeleted = new System.Collections.Generic.List<YouViewer.VideoInfoViewModel>();
             foreach (YouViewer.VideoInfoViewModel v in videoList) {
-                if (!InstanceHolder122.Invoke(
-                    SharedHolder013.Invoke(v), 
-                    StringConstants.Get(2760))
-                    ) {
+                if (!string.Equals(v.Status, StringConstants.Get(2760))) {
                     toBeDeleted.Add(v);
                 }
             }

@@ -12,7 +12,7 @@ namespace App
         {
             if (PropertyChanged != null)
             {
-                SharedHolder29.Call(PropertyChanged, this, DefaultHolder078.Invoke(name));
+                PropertyChanged(this, new PropertyChangedEventArgs(name));
             }
         }
     }

@@ -11,13 +11,12 @@ namespace App
         
         internal static string ResolveDataFolder()
         {
-            string path = "";
-            path = Holder12.Invoke((System.Environment.SpecialFolder)CodeMapper.GetValue(1352));
-            if (DefaultHolder086.Invoke(path))
+            string path = Environment.GetFolderPath((System.Environment.SpecialFolder)CodeMapper.GetValue(1352));
+            if (string.IsNullOrEmpty(path))
             {
-                path = Holder12.Invoke((System.Environment.SpecialFolder)CodeMapper.GetValue(1356));
+                path = Environment.GetFolderPath((System.Environment.SpecialFolder)CodeMapper.GetValue(1356));
             }
-            if ((DefaultHolder086.Invoke(path) == false))
+            if (!string.IsNullOrEmpty(path))
             {
                 return path;
             }
@@ -28,14 +27,14 @@ namespace App
         {
             DownloadScheduler.StopWorkers();
             DownloadScheduler.SaveVideos();
-            SharedHolder119.Run(Holder312.Invoke());
+            Application.Current.Shutdown();
         }
         
         internal static void InitializeWithLogging()
         {
             DownloadScheduler.StopWorkers();
             DownloadScheduler.SaveVideos();
-            Holder972.Invoke(CodeMapper.GetValue(1360));
+            Environment.Exit(CodeMapper.GetValue(1360));
         }
     }
 }

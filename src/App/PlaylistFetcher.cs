@@ -2,9 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
+using System.Net;
 using System.Runtime.Serialization.Json;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using System.Web;
 using YouViewer;
 
 namespace App {
@@ -19,24 +22,24 @@ namespace App {
                 string pattern = StringConstants.Get(6085);
                 string nextUrl = string.Empty;
                 try {
-                    match = Holder13.Invoke(pageText, pattern, (RegexOptions)CodeMapper.GetInt(4936), Holder562.Invoke(CodeMapper.GetDouble(4940)));
-                    if(SharedHolder085.Invoke(match)) {
-                        string found = SharedHolder57.Invoke(Holder19.Invoke(Holder58.Invoke(match), CodeMapper.GetInt(4948)));
-                        nextUrl = SharedHolder058.Invoke(found);
+                    match = Regex.Match(pageText, pattern, (RegexOptions)CodeMapper.GetInt(4936), TimeSpan.FromSeconds(CodeMapper.GetDouble(4940)));
+                    if(match.Success) {
+                        string found = match.Groups[CodeMapper.GetInt(4948)].Value;
+                        nextUrl = WebUtility.HtmlDecode(found);
                     }
                 }
                 catch(RegexMatchTimeoutException) {
                 }
-                if(DefaultHolder086.Invoke(nextUrl)) {
+                if(string.IsNullOrEmpty(nextUrl)) {
                     break;
                 }
-                nextUrl = Holder152.Invoke(AppSettings.listNextUrl, nextUrl);
+                nextUrl = string.Concat(AppSettings.listNextUrl, nextUrl);
                 pageText = string.Empty;
                 try {
                     string pageJson = await HttpText.GetStringAsync(nextUrl);
                     PlayListJsonObject page = DeserializeJson<PlayListJsonObject>(pageJson);
-                    pageText = SharedHolder42.Invoke(page);
-                    allText = Holder152.Invoke(allText, SharedHolder20.Invoke(page));
+                    pageText = page.load_more_widget_html;
+                    allText = string.Concat(allText, page.content_html);
                 }
                 catch(Exception) {
                     throw;
@@ -54,23 +57,23 @@ namespace App {
                 string pattern = StringConstants.Get(6085);
                 string nextUrl = string.Empty;
                 try {
-                    match = Holder13.Invoke(pageText, pattern, (RegexOptions)CodeMapper.GetInt(1372), Holder562.Invoke(CodeMapper.GetDouble(1376)));
-                    if(SharedHolder085.Invoke(match)) {
-                        nextUrl = SharedHolder058.Invoke(SharedHolder57.Invoke(Holder19.Invoke(Holder58.Invoke(match), CodeMapper.GetInt(1384))));
+                    match = Regex.Match(pageText, pattern, (RegexOptions)CodeMapper.GetInt(1372), TimeSpan.FromSeconds(CodeMapper.GetDouble(1376)));
+                    if(match.Success) {
+                        nextUrl = WebUtility.HtmlDecode(match.Groups[CodeMapper.GetInt(1384)].Value);
                     }
                 }
                 catch(RegexMatchTimeoutException) {
                 }
-                if(DefaultHolder086.Invoke(nextUrl)) {
+                if(string.IsNullOrEmpty(nextUrl)) {
                     break;
                 }
-                nextUrl = Holder152.Invoke(AppSettings.listNextUrl, nextUrl);
+                nextUrl = string.Concat(AppSettings.listNextUrl, nextUrl);
                 pageText = string.Empty;
                 try {
                     string pageJson = HttpText.GetString(nextUrl);
                     PlayListJsonObject page = DeserializeJson<PlayListJsonObject>(pageJson);
-                    pageText = SharedHolder42.Invoke(page);
-                    allText = Holder152.Invoke(allText, SharedHolder20.Invoke(page));
+                    pageText = page.load_more_widget_html;
+                    allText = string.Concat(allText, page.content_html);
                 }
                 catch(Exception) {
                     throw;
@@ -80,18 +83,18 @@ namespace App {
         }
 
         internal static string SerializeToJson<T>(T value) {
-            DataContractJsonSerializer serializer = InstanceHolder38.Invoke(typeof(T));
-            MemoryStream stream = Holder136.Invoke();
-            Holder130.Invoke(serializer, stream, value);
-            string json = Holder134.Invoke(DefaultHolder033.Invoke(), SharedHolder016.Invoke(stream));
-            Holder392.Invoke(stream);
+            DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(T));
+            MemoryStream stream = new MemoryStream();
+            serializer.WriteObject(stream, value);
+            string json = Encoding.UTF8.GetString(stream.ToArray());
+            stream.Close();
             return json;
         }
 
         internal static T DeserializeJson<T>(string json) {
-            DataContractJsonSerializer serializer = InstanceHolder38.Invoke(typeof(T));
-            MemoryStream stream = Holder64.Invoke(SharedHolder071.Invoke(DefaultHolder033.Invoke(), json));
-            T result = (T)Holder232.Invoke(serializer, stream);
+            DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(T));
+            MemoryStream stream = new MemoryStream(Encoding.UTF8.GetBytes(json));
+            T result = (T)serializer.ReadObject(stream);
             return result;
         }
 
@@ -99,9 +102,9 @@ namespace App {
             private static string CounterFormat = StringConstants.Get(4370);
 
             internal static List<ComparableRecord> ParseEntries(string html) {
-                List<ComparableRecord> entries = InstanceHolder63.Invoke();
-                Dictionary<string, string> seenKeys = Holder87.Invoke();
-                MatchCollection rows = Holder872.Invoke(html, StringConstants.Get(6160), (RegexOptions)CodeMapper.GetInt(1388));
+                List<ComparableRecord> entries = new List<ComparableRecord>();
+                Dictionary<string, string> seenKeys = new Dictionary<string, string>();
+                MatchCollection rows = Regex.Matches(html, StringConstants.Get(6160), (RegexOptions)CodeMapper.GetInt(1388));
                 string row;
                 Match linkMatch;
                 string href, caption;
@@ -111,34 +114,34 @@ namespace App {
                 string entryKey;
                 ComparableRecord entry;
                 foreach(Match rowMatch in rows) {
-                    row = Holder115.Invoke(Holder19.Invoke(Holder58.Invoke(rowMatch), CodeMapper.GetInt(1392)));
-                    linkMatch = InstanceHolder98.Invoke(row, StringConstants.Get(6191), (RegexOptions)CodeMapper.GetInt(1396));
+                    row = rowMatch.Groups[CodeMapper.GetInt(1392)].Value;
+                    linkMatch = Regex.Match(row, StringConstants.Get(6191), (RegexOptions)CodeMapper.GetInt(1396));
                     href = string.Empty;
-                    if(SharedHolder085.Invoke(linkMatch)) {
-                        href = Holder115.Invoke(Holder19.Invoke(Holder58.Invoke(linkMatch), CodeMapper.GetInt(1400)));
-                        href = Holder132.Invoke(SharedHolder058.Invoke(href));
-                        caption = SharedHolder058.Invoke(Holder532.Invoke(row, StringConstants.Get(6266), "", (RegexOptions)CodeMapper.GetInt(1404)));
-                        caption = Holder132.Invoke(SharedHolder058.Invoke(caption));
-                        if(!DefaultHolder086.Invoke(caption) && !SharedHolder034.Invoke(caption, StringConstants.Get(6289))) {
-                            if(!SharedHolder034.Invoke(caption, StringConstants.Get(6306)) && !SharedHolder034.Invoke(caption, StringConstants.Get(6333))) {
-                                if(!DefaultHolder086.Invoke(href)) {
-                                    parameters = DefaultHolder025.Invoke(href);
+                    if(linkMatch.Success) {
+                        href = linkMatch.Groups[CodeMapper.GetInt(1400)].Value;
+                        href = WebUtility.HtmlDecode(href).Trim();
+                        caption = WebUtility.HtmlDecode(Regex.Replace(row, StringConstants.Get(6266), "", (RegexOptions)CodeMapper.GetInt(1404)));
+                        caption = WebUtility.HtmlDecode(caption).Trim();
+                        if(!string.IsNullOrEmpty(caption) && !string.Equals(caption, StringConstants.Get(6289))) {
+                            if(!string.Equals(caption, StringConstants.Get(6306)) && !string.Equals(caption, StringConstants.Get(6333))) {
+                                if(!string.IsNullOrEmpty(href)) {
+                                    parameters = HttpUtility.ParseQueryString(href.Substring(href.IndexOf('?') + 1));
                                     position = CodeMapper.GetInt(1408);
-                                    if(!DefaultHolder137.Invoke(SharedHolder45.Invoke(parameters, StringConstants.Get(6360)), ref position)) {
+                                    if(!int.TryParse(parameters[StringConstants.Get(6360)], out position)) {
                                         valid = CodeMapper.GetInt(1416) != 0;
                                     }
                                     else {
-                                        valid = (DefaultHolder086.Invoke(SharedHolder45.Invoke(parameters, StringConstants.Get(5317))) ? 1 : 0) == CodeMapper.GetInt(1412);
+                                        valid = (string.IsNullOrEmpty(parameters[StringConstants.Get(5317)]) ? 1 : 0) == CodeMapper.GetInt(1412);
                                     }
                                     if(valid && position > CodeMapper.GetInt(1420)) {
-                                        entryKey = SharedHolder45.Invoke(parameters, StringConstants.Get(5317));
-                                        if(!SharedHolder87.Invoke(seenKeys, entryKey)) {
-                                            SharedHolder88.Invoke(seenKeys, entryKey, string.Empty);
+                                        entryKey = parameters[StringConstants.Get(5317)];
+                                        if(!seenKeys.ContainsKey(entryKey)) {
+                                            seenKeys.Add(entryKey, string.Empty);
                                             entry = default(ComparableRecord);
                                             entry.SortOrder = position;
                                             entry.Label = entryKey;
                                             entry.Detail = caption;
-                                            SharedHolder07.Invoke(entries, entry);
+                                            entries.Add(entry);
                                         }
                                     }
                                 }
@@ -146,41 +149,41 @@ namespace App {
                         }
                     }
                 }
-                Holder116.Invoke(entries);
+                entries.Sort();
                 return entries;
             }
 
             internal static string MakeUnique(string name, HashSet<string> taken) {
-                if(!SharedHolder056.Invoke(taken, name)) {
+                if(!taken.Contains(name)) {
                     return name;
                 }
-                return FindFreeName(Holder152.Invoke(name, CounterFormat), taken);
+                return FindFreeName(string.Concat(name, CounterFormat), taken);
             }
 
             private static string FindFreeName(string format, HashSet<string> taken) {
-                string candidate = DefaultHolder069.Invoke(format, CodeMapper.GetInt(1424));
-                if(DefaultHolder108.Invoke(candidate, format)) {
-                    return Holder152.Invoke(candidate, StringConstants.Get(4052));
+                string candidate = string.Format(format, CodeMapper.GetInt(1424));
+                if(string.Equals(candidate, format)) {
+                    return string.Concat(candidate, StringConstants.Get(4052));
                 }
-                if(!SharedHolder056.Invoke(taken, candidate)) {
+                if(!taken.Contains(candidate)) {
                     return candidate;
                 }
                 int low = CodeMapper.GetInt(1428);
                 int high = CodeMapper.GetInt(1432);
-                while(SharedHolder056.Invoke(taken, DefaultHolder069.Invoke(format, high))) {
+                while(taken.Contains(string.Format(format, high))) {
                     low = high;
                     high *= CodeMapper.GetInt(1436);
                 }
                 while(high != low + CodeMapper.GetInt(1444)) {
                     int middle = (high + low) / CodeMapper.GetInt(1440);
-                    if(SharedHolder056.Invoke(taken, DefaultHolder069.Invoke(format, middle))) {
+                    if(taken.Contains(string.Format(format, middle))) {
                         low = middle;
                     }
                     else {
                         high = middle;
                     }
                 }
-                return DefaultHolder069.Invoke(format, high);
+                return string.Format(format, high);
             }
 
         }

@@ -69,9 +69,9 @@ namespace App {
         public string FormatDisplayText() {
             return string.Concat(
                 StringConstants.Get(18127), 
-                SharedDefaultHolder024.Invoke(this), 
+                this.Format, 
                 StringConstants.Get(18148), 
-                SharedDefaultHolder084.Invoke(this)
+                this.Quality
                 );
         }
 
