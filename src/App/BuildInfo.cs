@@ -3,9 +3,9 @@ namespace App
 {
     public struct BuildInfo
     {
-        public bool IsActive;
+        public bool Failed;
         public Version Build;
-        public string Title;
+        public string SetupUrl;
         public string Description;
     }
 }

@@ -2,7 +2,7 @@ namespace App
 {
     public struct StatusInfo
     {
-        public bool IsReady;
-        public string Label;
+        public bool Failed;
+        public string SetupPath;
     }
 }

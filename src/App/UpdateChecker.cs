@@ -29,8 +29,8 @@ namespace App
 		internal static BuildInfo ReadUpdateInfo()
 		{
 			BuildInfo result = default(BuildInfo);
-			result.IsActive = false;
-			result.Title = "";
+			result.Failed = false;
+			result.SetupUrl = "";
 			result.Description = "";
 			try
 			{
@@ -38,40 +38,40 @@ namespace App
 				{
 					xmlTextReader.XmlResolver = null;
 					xmlTextReader.MoveToContent();
-					string text = "";
+					string elementName = "";
 					Version version = null;
-					string version2 = "";
-					string text2 = "";
+					string description = "";
+					string setupUrl = "";
 					if (xmlTextReader.NodeType == XmlNodeType.Element && xmlTextReader.Name == "version")
 					{
 						while (xmlTextReader.Read())
 						{
 							if (xmlTextReader.NodeType == XmlNodeType.Element)
 							{
-								text = xmlTextReader.Name;
+								elementName = xmlTextReader.Name;
 							}
 							else if (xmlTextReader.NodeType == XmlNodeType.Text && xmlTextReader.HasValue)
 							{
-								switch (text)
+								switch (elementName)
 								{
 								case "V1":
 									version = new Version(xmlTextReader.ReadString());
 									break;
 								case "V2":
-									version2 = xmlTextReader.ReadString();
+									description = xmlTextReader.ReadString();
 									break;
 								case "V3":
-									text2 = xmlTextReader.ReadString();
+									setupUrl = xmlTextReader.ReadString();
 									break;
 								}
 							}
 						}
 					}
 					xmlTextReader.Close();
-					result.IsActive = false;
+					result.Failed = false;
 					result.Build = version;
-					result.Description = version2;
-					result.Title = text2;
+					result.Description = description;
+					result.SetupUrl = setupUrl;
 					return result;
 				}
 			}
@@ -84,35 +84,35 @@ namespace App
 		internal static StatusInfo DownloadSetup(BuildInfo info)
 		{
 			StatusInfo result = default(StatusInfo);
-			result.IsReady = true;
+			result.Failed = true;
 			string path = "";
 			try
 			{
-				WebRequest webRequest = WebRequest.Create(info.Title);
+				WebRequest webRequest = WebRequest.Create(info.SetupUrl);
 				using (WebResponse response = webRequest.GetResponse())
 				{
-					string text = "";
-					int num = 0;
-					int num2 = 0;
-					while (num2 < response.Headers.Count)
+					string setupName = "";
+					int contentLength = 0;
+					int headerIndex = 0;
+					while (headerIndex < response.Headers.Count)
 					{
 						try
 						{
-							string text2 = response.Headers[num2];
-							switch (response.Headers.GetKey(num2).Trim())
+							string headerValue = response.Headers[headerIndex];
+							switch (response.Headers.GetKey(headerIndex).Trim())
 							{
 							case "Content-Length":
-								num = Convert.ToInt32(text2);
+								contentLength = Convert.ToInt32(headerValue);
 								break;
 							case "Content-Disposition":
 							{
-								string[] array = text2.Split(new char[1] { ';' });
-								foreach (string text3 in array)
+								string[] parts = headerValue.Split(new char[1] { ';' });
+								foreach (string part in parts)
 								{
-									string[] array2 = text3.Split(new char[1] { '=' });
-									if (array2.Length == 2 && "filename" == array2[0].Trim().ToLower())
+									string[] pair = part.Split(new char[1] { '=' });
+									if (pair.Length == 2 && "filename" == pair[0].Trim().ToLower())
 									{
-										text = Path.GetFileName(array2[1].Trim(new char[2] { Convert.ToChar(34), '\'' }));
+										setupName = Path.GetFileName(pair[1].Trim(new char[2] { Convert.ToChar(34), '\'' }));
 									}
 								}
 								break;
@@ -122,13 +122,13 @@ namespace App
 						catch (Exception)
 						{
 						}
-						num2++;
+						headerIndex++;
 					}
-					if (text.Length == 0)
+					if (setupName.Length == 0)
 					{
-						text = AppSettings.setupFileName;
+						setupName = AppSettings.setupFileName;
 					}
-					path = Path.Combine(Path.GetTempPath(), text);
+					path = Path.Combine(Path.GetTempPath(), setupName);
 					if (File.Exists(path))
 					{
 						try
@@ -146,30 +146,30 @@ namespace App
 						}
 					}
 					Stream stream = response.GetResponseStream();
-					int num3 = 0;
-					byte[] array3 = new byte[4096];
+					int received = 0;
+					byte[] buffer = new byte[4096];
 					using (FileStream fileStream = File.Open(path, FileMode.Create))
 					{
-						while (num == 0 || num3 < num)
+						while (contentLength == 0 || received < contentLength)
 						{
-							int num4 = 1024;
-							if (num != 0 && num3 + num4 > num)
+							int chunkSize = 1024;
+							if (contentLength != 0 && received + chunkSize > contentLength)
 							{
-								num4 = num - num3;
+								chunkSize = contentLength - received;
 							}
-							int num5 = stream.Read(array3, 0, num4);
-							if (num5 <= 0)
+							int read = stream.Read(buffer, 0, chunkSize);
+							if (read <= 0)
 							{
 								break;
 							}
-							fileStream.Write(array3, 0, num5);
-							num3 += num5;
+							fileStream.Write(buffer, 0, read);
+							received += read;
 						}
 						fileStream.Close();
 						stream.Close();
 					}
-					result.IsReady = false;
-					result.Label = path;
+					result.Failed = false;
+					result.SetupPath = path;
 					return result;
 				}
 			}
@@ -223,7 +223,7 @@ namespace App
 
 		internal static bool PromptForInstall(BuildInfo info)
 		{
-			if (info.IsActive || info.Title.Length == 0 || info.Build == null)
+			if (info.Failed || info.SetupUrl.Length == 0 || info.Build == null)
 			{
 				MessageBoxResult errorResult = MessageBox.Show("Unable to retrieve update information.", "YouTube Downloader Free", MessageBoxButton.OK, MessageBoxImage.Exclamation);
 				return false;
@@ -240,7 +240,7 @@ namespace App
 
 		internal static bool ConfirmUpdate(BuildInfo info)
 		{
-			if (info.IsActive || info.Title.Length == 0 || info.Build == null)
+			if (info.Failed || info.SetupUrl.Length == 0 || info.Build == null)
 			{
 				return false;
 			}
@@ -255,7 +255,7 @@ namespace App
 
 		internal static void RunSetup(StatusInfo status, BuildInfo info)
 		{
-			if (status.IsReady)
+			if (status.Failed)
 			{
 				MessageBoxResult errorResult = MessageBox.Show("Error installing the update.", "YouTube Downloader Free", MessageBoxButton.OK, MessageBoxImage.Hand);
 				return;
@@ -266,7 +266,7 @@ namespace App
 			{
 				try
 				{
-					File.Delete(status.Label);
+					File.Delete(status.SetupPath);
 				}
 				catch
 				{
@@ -275,7 +275,7 @@ namespace App
 			}
 			try
 			{
-				Process.Start(status.Label);
+				Process.Start(status.SetupPath);
 				PathResolver.InitializeWithLogging();
 			}
 			catch (Exception)
@@ -283,7 +283,7 @@ namespace App
 				MessageBoxResult messageBoxResult = MessageBox.Show("Error executing the update.", "YouTube Downloader Free", MessageBoxButton.OK, MessageBoxImage.Hand);
 				try
 				{
-					File.Delete(status.Label);
+					File.Delete(status.SetupPath);
 				}
 				catch
 				{
@@ -293,7 +293,7 @@ namespace App
 
 		internal static void RunSetup(StatusInfo status)
 		{
-			if (status.IsReady)
+			if (status.Failed)
 			{
 				MessageBox.Show("Error installing the update.", "YouTube Downloader Free", MessageBoxButton.OK, MessageBoxImage.Hand);
 				return;
@@ -302,7 +302,7 @@ namespace App
 			{
 				try
 				{
-					File.Delete(status.Label);
+					File.Delete(status.SetupPath);
 				}
 				catch
 				{
@@ -311,7 +311,7 @@ namespace App
 			}
 			try
 			{
-				Process.Start(status.Label);
+				Process.Start(status.SetupPath);
 				PathResolver.InitializeWithLogging();
 			}
 			catch (Exception)
@@ -319,7 +319,7 @@ namespace App
 				MessageBoxResult messageBoxResult = MessageBox.Show("Error executing the update.", "YouTube Downloader Free", MessageBoxButton.OK, MessageBoxImage.Hand);
 				try
 				{
-					File.Delete(status.Label);
+					File.Delete(status.SetupPath);
 				}
 				catch
 				{
