@@ -80,7 +80,7 @@ namespace App
                                 definedColumnWidth += dataGrid.Columns[i].ActualWidth;
                             }
 
-                            dataGrid.Columns[0].Width = new DataGridLength((double)(itemsPresenter.ActualWidth - definedColumnWidth - 24));
+                            dataGrid.Columns[0].Width = new DataGridLength(itemsPresenter.ActualWidth - definedColumnWidth - 24);
                         }
                     }
                 }

@@ -312,8 +312,6 @@ namespace App
 
         internal static int Map(int id) => Lookup(id);
 
-        internal static int cd9ae61c84c846158a95ff17fde0e5c17(int id) => Lookup(id);
-
         internal static double GetDouble(int id)
         {
             return Doubles[id];

@@ -6,7 +6,7 @@ using System.Net;
 
 namespace App
 {
-    sealed class DownloadScheduler2
+    sealed class DownloadManager
     {
         private static void DownloadBestItem(IEnumerable<DownloadItem> items)
         {

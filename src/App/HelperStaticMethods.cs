@@ -169,7 +169,7 @@ namespace App
         {
         }
 
-        private static Uri source = new Uri(StringConstants.c385cad0149ca0d20f91e422e774f3be6(3597), (UriKind)CodeMapper.cd9ae61c84c846158a95ff17fde0e5c17(744));
+        private static Uri source = new Uri(StringConstants.Get(3597), (UriKind)CodeMapper.GetValue(744));
 
         private static NavigationState instance = null;
 
@@ -184,7 +184,7 @@ namespace App
                 if (NavigationState.source != value)
                 {
                     NavigationState.source = value;
-                    this.RaisePropertyChanged(StringConstants.c385cad0149ca0d20f91e422e774f3be6(3568));
+                    this.RaisePropertyChanged(StringConstants.Get(3568));
                 }
             }
         }

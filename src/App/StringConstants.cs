@@ -185,7 +185,5 @@ namespace App
         internal static string Get(int id) => Lookup(id);
 
         internal static string GetString(int id) => Lookup(id);
-
-        internal static string c385cad0149ca0d20f91e422e774f3be6(int id) => Lookup(id);
     }
 }

@@ -279,7 +279,7 @@ namespace App {
             }
             finally {
                 if (job != null) {
-                    ((IDisposable)job).Dispose();
+                    job.Dispose();
                 }
             }
         }
