@@ -194,7 +194,7 @@ namespace App
                     }
                 }
 
-                CanAccessVideoFile();
+                DeleteVideoFile();
             }
             catch (Exception ex)
             {
@@ -206,7 +206,7 @@ namespace App
 
         #region delete database
 
-        internal static Boolean CanAccessVideoFile()
+        internal static Boolean DeleteVideoFile()
         {
             try
             {

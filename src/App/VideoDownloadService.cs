@@ -88,7 +88,7 @@ namespace App {
                                 if (video.Status.Equals(StringConstants.Get(18299))) {
                                     video.RetryCount = video.RetryCount + CodeMapper.GetInt(4784);
                                 }
-                                currentVideo.IsBusy = CodeMapper.GetInt(4788) != 0;
+                                currentVideo.CanDelete = CodeMapper.GetInt(4788) != 0;
                                 currentVideo.Status = StringConstants.Get(2760);
                                 shouldRetry = CodeMapper.GetInt(4792) != 0;
                                 break;
@@ -104,7 +104,7 @@ namespace App {
                 }
                 catch (Exception) {
                     currentVideo.Status = StringConstants.Get(18299);
-                    currentVideo.IsBusy = CodeMapper.GetInt(4812) != 0;
+                    currentVideo.CanDelete = CodeMapper.GetInt(4812) != 0;
                     continue;
                 }
                 if (!currentVideo.Status.Equals(StringConstants.Get(18312))) {
@@ -148,11 +148,11 @@ namespace App {
                                     }
                                     if (DownloadScheduler.CancelSource.Token.IsCancellationRequested) {
                                         currentVideo.Status = StringConstants.Get(6374);
-                                        currentVideo.IsBusy = CodeMapper.GetInt(4892) != 0;
+                                        currentVideo.CanDelete = CodeMapper.GetInt(4892) != 0;
                                         return;
                                     }
                                     currentVideo.Status = StringConstants.Get(18312);
-                                    currentVideo.IsBusy = CodeMapper.GetInt(4896) != 0;
+                                    currentVideo.CanDelete = CodeMapper.GetInt(4896) != 0;
                                 }
                                 if (currentVideo.Extension.Equals(StringConstants.Get(4697))) {
                                     if (currentVideo.Quality.Equals(StringConstants.Get(4704))) {
@@ -172,7 +172,7 @@ namespace App {
                         }
                         catch (Exception) {
                             currentVideo.Status = StringConstants.Get(18299);
-                            currentVideo.IsBusy = CodeMapper.GetInt(4908) != 0;
+                            currentVideo.CanDelete = CodeMapper.GetInt(4908) != 0;
                         }
                     }
                 }

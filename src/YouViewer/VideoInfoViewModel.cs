@@ -407,8 +407,6 @@ namespace YouViewer
 			}
 		}
 
-		internal bool IsBusy { set { CanDelete = value; } }
-
 		public VideoInfoViewModel(string title, string videoID, string format, string resolution, string saveTo, string index)
 		{
 			this.index = string.Empty;
