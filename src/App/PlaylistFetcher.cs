@@ -14,8 +14,7 @@ namespace App {
     internal static class PlaylistFetcher {
 
         internal static async Task<List<ComparableRecord>> FetchPlaylistAsync(string url) {
-            string allText = string.Empty;
-            allText = await HttpText.GetStringAsync(url);
+            string allText = await HttpText.GetStringAsync(url);
             string pageText = allText;
             while(true) {
                 Match match;
@@ -49,8 +48,7 @@ namespace App {
         }
 
         internal static List<ComparableRecord> FetchPlaylist(string url) {
-            string allText = string.Empty;
-            allText = HttpText.GetString(url);
+            string allText = HttpText.GetString(url);
             string pageText = allText;
             while(true) {
                 Match match;
