@@ -15,7 +15,7 @@ namespace App {
             AppDomain.CurrentDomain.ResourceResolve += new ResolveEventHandler(OnResourceResolve);
             Assembly currentAssembly = Assembly.GetExecutingAssembly();
             string resourceManagerName = GetResourceName(currentAssembly);
-            resourceAssembly = LoadResourceAssembly(resourceManagerName);
+            resourceAssembly = LoadResourceAssembly(currentAssembly, resourceManagerName);
         }
         
         /// <summary>
@@ -33,8 +33,7 @@ namespace App {
             return null;
         }
 
-        private static Assembly LoadResourceAssembly(string name) {
-            Assembly assembly = Assembly.GetExecutingAssembly();
+        private static Assembly LoadResourceAssembly(Assembly assembly, string name) {
             return Array.IndexOf(assembly.GetManifestResourceNames(), name) < 0 ? null : Assembly.Load(ResourceStreamReader.ReadResourceBytesSafe(97L, assembly.GetManifestResourceStream(name)));
         }
 
